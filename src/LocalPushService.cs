@@ -53,8 +53,6 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
         // Cancelling first keeps the scheduled set from doubling up with the reminders queued at
         // the last pause.
         CancelAll();
-        // The flag is passed through but Schedule does not read it, so this schedules at the real
-        // fire times and skips any that are already past.
         ScheduleAll(debugImmediate: true);
     }
 
@@ -69,7 +67,7 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
     {
         // Losing focus schedules reminders and gaining it cancels them, so pause and focus events
         // fire the same two actions, and each can run more than once per transition.
-        Pause(focusStatus);
+        Pause(!focusStatus);
         if (focusStatus)
         {
             // Runs only on regaining focus, after the cancel, so that a notification which
@@ -257,8 +255,10 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
 
     private void Schedule(DateTime time, string titleLoc, string descriptionLoc, string actionLoc, PushData pushData, bool debugImmediate)
     {
-        // Past times are dropped without any message. Equal times are kept.
-        if (time < Clock.UtcNow)
+        // Past times are dropped without any message. Equal times are kept. A debug plan is for now.
+        if (debugImmediate)
+            time = Clock.UtcNow;
+        else if (time < Clock.UtcNow)
             return;
 
         // current must be set by InitializeService before this runs; only CancelAll checks it for

@@ -76,6 +76,13 @@ public class PushService : ServiceSingleton<PushService>
     protected override void InitializeService()
     {
         EtceteraAndroidManager.notificationReceivedEvent += OnAndroidNotificationReceivedEvent;
+        EtceteraManager.remoteRegistrationSucceededEvent += OnRemoteRegistrationSucceededEvent;
+        EtceteraManager.remoteRegistrationFailedEvent += OnRemoteRegistrationFailedEvent;
+        EtceteraManager.pushIORegistrationCompletedEvent += OnPushIORegistrationCompletedEvent;
+        EtceteraManager.remoteNotificationReceivedEvent += OnRemoteNotificationReceived;
+        EtceteraManager.remoteNotificationReceivedAtLaunchEvent += OnRemoteNotificationReceivedAtLaunch;
+        EtceteraManager.localNotificationWasReceivedEvent += OnLocalNotificationWasReceived;
+        EtceteraManager.localNotificationWasReceivedAtLaunchEvent += OnLocalNotificationWasReceivedAtLaunch;
     }
 
     /// <summary>

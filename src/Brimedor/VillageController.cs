@@ -55,7 +55,7 @@ namespace Brimedor
 				return;
 			}
 
-			if (rule.Type != Rules.UpgradeType.Wall)
+			if (rule.Type != UpgradeType.Wall)
 			{
 				return;
 			}
@@ -76,7 +76,7 @@ namespace Brimedor
 				return;
 			}
 
-			if (rule.Type != Rules.UpgradeType.Wall)
+			if (rule.Type != UpgradeType.Wall)
 			{
 				return;
 			}
