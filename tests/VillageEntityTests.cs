@@ -47,6 +47,7 @@ public class VillageEntityTests : SceneTest
 		Assert.True(forest.ComingSoon);
 		Rules.Campaigns.Clear();
 		Assert.False(forest.IsCampaignAvailable);
+		Assert.False(forest.ComingSoon);
 
 		Assert.True(tavern.IsShop && tavern.IsLeague && tavern.CampaignRule == null);
 		Assert.False(tavern.ComingSoon);

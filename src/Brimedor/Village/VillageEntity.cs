@@ -211,9 +211,9 @@ namespace Brimedor.Village
 
 				if (IsCampaign)
 				{
-					// Only the first chapter decides whether a campaign is coming soon; this
-					// assumes a campaign rule exists for CampaignName.
-					CampaignChapterRule rule = CampaignRule.Chapters[0];
+					// Only the first chapter decides whether a campaign is coming soon; a campaign
+					// without a rule is not.
+					CampaignChapterRule rule = IsCampaignAvailable ? CampaignRule.Chapters[0] : null;
 					return (rule != null && rule.ComingSoon);
 				}
 				if (IsBuilding)
