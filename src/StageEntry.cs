@@ -11,10 +11,10 @@ public class StageEntry : WeightedEntry
     public string StageName { get { return stageName; } }
 
     /// <summary>
-    /// Valid only outside play mode, so entries are filtered out of weighted selection at runtime
-    /// if callers use IsValid.
+    /// Always valid outside play mode; at runtime only when it names a stage, so weighted
+    /// selection skips entries without one.
     /// </summary>
-    public override bool IsValid { get { return !Application.isPlaying; } }
+    public override bool IsValid { get { return !Application.isPlaying || !string.IsNullOrEmpty(StageName); } }
 
 
     public override string ToString()

@@ -25,18 +25,19 @@ public class EffectAndEntryTests : SceneTest
 	}
 
 	[Fact]
-	public void WeightedEntriesAreValidAndStagesOnlyOutsidePlay()
+	public void WeightedEntriesAreValidAndStagesNeedANameInPlay()
 	{
 		WeightedEntry entry = new WeightedEntry();
-		StageEntry stage = new StageEntry();
+		StageEntry stage = new StageEntry(), unnamed = new StageEntry();
 		typeof(StageEntry).GetField("stageName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(stage, "Forest");
 
 		Assert.Equal(1, entry.Weight);
 		Assert.True(entry.IsValid);
 		Application.isPlaying = false;
-		Assert.True(stage.IsValid);
+		Assert.True(unnamed.IsValid);
 		Application.isPlaying = true;
-		Assert.Equal("StageEntry Stage: Forest, valid: False", stage.ToString());
+		Assert.False(unnamed.IsValid);
+		Assert.Equal("StageEntry Stage: Forest, valid: True", stage.ToString());
 	}
 
 	[Fact]
