@@ -73,6 +73,10 @@ public class VillageControllerTests : SceneTest
 		Assert.Contains("Alert: Can't Connect to Server [Retry] [OK]", Output.ToString());
 		Assert.DoesNotContain("Village viewed", Output.ToString());
 
+		EtceteraAndroidManager.TapAlertButton("Retry");
+		VillageScene.Frames(1);
+		Assert.Equal(2, Output.ToString().Split("Alert: Can't Connect to Server").Length - 1);
+
 		AssetBundleService.Instance.Manifest = manifest;
 		EtceteraAndroidManager.TapAlertButton("Retry");
 		VillageScene.Frames(10);

@@ -130,9 +130,9 @@ namespace Brimedor
 					                                       {
 						                                       AssetBundleService.Instance.LoadManifest((success, manifest) =>
 						                                                                                {
+							                                                                                hasServerResponse = true;
 							                                                                                if (success)
 							                                                                                {
-								                                                                                hasServerResponse = true;
 								                                                                                cachedManifest = manifest;
 							                                                                                }
 						                                                                                });
