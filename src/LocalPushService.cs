@@ -141,29 +141,29 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
         // Each of the three texts first tries a key for this upgrade and falls back to the GENERIC
         // key when that key does not exist.
         string titleKey = string.Format("PUSH_LOCAL_{0}_COLLECT_UPGRADE_TITLE", upgradeName);
-        string description = Polyglot.Localization.Get(titleKey);
+        string title = Polyglot.Localization.Get(titleKey);
         if (!Polyglot.Localization.KeyExist(titleKey))
         {
-            description = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_TITLE");
+            title = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_TITLE");
         }
 
         string descriptionKey = string.Format("PUSH_LOCAL_{0}_COLLECT_UPGRADE_DESC", upgradeName);
-        string actionButtonText = Polyglot.Localization.Get(descriptionKey);
+        string description = Polyglot.Localization.Get(descriptionKey);
         if (!Polyglot.Localization.KeyExist(descriptionKey))
         {
-            actionButtonText = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_DESC");
+            description = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_DESC");
         }
 
         string actionKey = string.Format("PUSH_LOCAL_{0}_COLLECT_UPGRADE_ACTION", upgradeName);
-        string pushDataText = Polyglot.Localization.Get(actionKey);
+        string action = Polyglot.Localization.Get(actionKey);
         if (!Polyglot.Localization.KeyExist(actionKey))
         {
-            pushDataText = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_ACTION");
+            action = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_ACTION");
         }
 
         var pushData = new PushData() { Source = PushSource.Local, Type = PushType.Upgrade, UpgradeName = upgrade.UpgradeName};
 
-        Schedule(upgrade.NextLevelEndTime, description, actionButtonText, pushDataText, pushData, debugImmediate);
+        Schedule(upgrade.NextLevelEndTime, title, description, action, pushData, debugImmediate);
     }
 
     private void ScheduleNextFullMine(bool debugImmediate)
@@ -180,27 +180,27 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
         PushData pushData = new PushData() { Source = PushSource.Local, Type = PushType.Upgrade, UpgradeName = building.UpgradeName};
 
         string titleKey = string.Format("PUSH_LOCAL_{0}_COLLECT_CURRENCY_TITLE", upgradeName);
-        string description = Polyglot.Localization.Get(titleKey);
+        string title = Polyglot.Localization.Get(titleKey);
         if (!Polyglot.Localization.KeyExist(titleKey))
         {
-            description = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_TITLE");
+            title = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_TITLE");
         }
 
         string descriptionKey = string.Format("PUSH_LOCAL_{0}_COLLECT_CURRENCY_DESC", upgradeName);
-        string actionButtonText = Polyglot.Localization.Get(descriptionKey);
+        string description = Polyglot.Localization.Get(descriptionKey);
         if (!Polyglot.Localization.KeyExist(descriptionKey))
         {
-            actionButtonText = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_DESC");
+            description = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_DESC");
         }
 
         string actionKey = string.Format("PUSH_LOCAL_{0}_COLLECT_CURRENCY_ACTION", upgradeName);
-        string pushDataText = Polyglot.Localization.Get(actionKey);
+        string action = Polyglot.Localization.Get(actionKey);
         if (!Polyglot.Localization.KeyExist(actionKey))
         {
-            pushDataText = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_ACTION");
+            action = Polyglot.Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_ACTION");
         }
 
-        Schedule(endTime, description, actionButtonText, pushDataText, pushData, debugImmediate);
+        Schedule(endTime, title, description, action, pushData, debugImmediate);
     }
 
     private void ScheduleLeagueFinished(bool debugImmediate)
@@ -213,12 +213,12 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
             return;
         }
 
-        string description = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_LEAGUE_TITLE");
-        string actionButtonText = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_LEAGUE_DESC");
-        string pushDataText = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_LEAGUE_ACTION");
+        string title = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_LEAGUE_TITLE");
+        string description = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_LEAGUE_DESC");
+        string action = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_LEAGUE_ACTION");
         var pushData = new PushData() { Source = PushSource.Local, Type = PushType.League};
 
-        Schedule(group.FinishAt, description, actionButtonText, pushDataText, pushData, debugImmediate);
+        Schedule(group.FinishAt, title, description, action, pushData, debugImmediate);
     }
 
     private void ScheduleLeagueTicket(bool debugImmediate)
@@ -231,14 +231,14 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
             return;
         }
 
-        string description = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_TICKET_TITLE");
-        string actionButtonText = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_TICKET_DESC");
-        string pushDataText = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_TICKET_ACTION");
+        string title = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_TICKET_TITLE");
+        string description = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_TICKET_DESC");
+        string action = Polyglot.Localization.Get("PUSH_LOCAL_COLLECT_TICKET_ACTION");
         // Uses PushType.League as well, so a tapped ticket reminder is handled like a league
         // result.
         var pushData = new PushData() { Source = PushSource.Local, Type = PushType.League };
 
-        Schedule(group.NextTicketAt, description, actionButtonText, pushDataText, pushData, debugImmediate);
+        Schedule(group.NextTicketAt, title, description, action, pushData, debugImmediate);
     }
 
     private void ScheduleTimed(bool debugImmediate)
