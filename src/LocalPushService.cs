@@ -111,12 +111,10 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
     /// <param name="hourOfDay">Hour of day.</param>
     private static DateTime ComputeFireTime(int days, int hourOfDay)
     {
-        DateTime today = Clock.Today;
         // Counts from the start of Clock.Today, so hourOfDay is measured from midnight; days = 3
         // and hourOfDay = 17 gives three days ahead at 17:00. Whether that is local or UTC depends
         // on Clock.Today.
-        DateTime fireTime = today.AddDays(days).AddHours(hourOfDay);
-        return fireTime;
+        return Clock.Today.AddDays(days).AddHours(hourOfDay);
     }
 
     private void ScheduleNextCollectableUpgrade(bool debugImmediate)
