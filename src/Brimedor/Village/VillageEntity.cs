@@ -23,10 +23,6 @@ namespace Brimedor.Village
 
 		private readonly List<Graphic> graphics = new List<Graphic>();
 
-		public VillageEntity()
-		{
-		}
-
 		public VillageEntityRule VillageEntityRule
 		{
 			get { return villageEntityRule; }
