@@ -165,7 +165,7 @@ namespace Brimedor
         {
             // Null slots are skipped and the first match by GameObject name wins, so duplicate
             // names shadow later entries.
-            return Items.FindFirstOrDefault(desc => desc != null && desc.name == name);
+            return Items.FindFirstOrDefault(effect => effect != null && effect.name == name);
         }
 
         public static List<GameObject> FindByNames(params string[] names)
@@ -178,7 +178,7 @@ namespace Brimedor
             }
             // Result keeps the order of Items, not of names. Each prefab appears at most once even
             // if a name is repeated.
-            return Items.FindAll(desc => desc != null && names.Contains(desc.name));
+            return Items.FindAll(effect => effect != null && names.Contains(effect.name));
         }
 
         public static List<GameObject> FindByNames(List<string> names)
@@ -189,7 +189,7 @@ namespace Brimedor
             {
                 return null;
             }
-            return Items.FindAll(desc => desc != null && names.Contains(desc.name));
+            return Items.FindAll(effect => effect != null && names.Contains(effect.name));
         }
     }
 
